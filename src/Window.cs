@@ -187,8 +187,8 @@ public class Window : MonoBehaviour
 						inAppButton.gameObject.SetActive (false);
 						return;
 				}
-				// Update replaces this text on the next frame with the refillTime-based countdown.
-				int timeLeft = Controller.SharedController ().GetTimeDiff ();
+				// The same countdown as in Update, which refreshes it every frame.
+				int timeLeft = Controller.SharedController ().refillTime - Controller.SharedController ().GetTimeDiff ();
 				int minutes = timeLeft / 60;
 				int seconds = timeLeft % 60;
 				messageLabel.text = "You have " + lives + " energy.\n Energy will recharge in " + minutes + " minutes\n and " + seconds + " seconds.";

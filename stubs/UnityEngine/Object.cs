@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -112,11 +113,14 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine (this, routine); }
+		public Coroutine StartCoroutine (string methodName, object value) { return StartCoroutine ((IEnumerator)GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke (this, new[] { value })); }
 		public void StopCoroutine (string methodName) { Host.StopCoroutine (this, methodName); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Host.InvokeRepeating (this, methodName, time, repeatRate); }
 		public void CancelInvoke (string methodName) { Host.CancelInvoke (this, methodName); }
 		public static void print (object message) { Debug.Log (message); }
 	}
+
+	public enum Space { World, Self }
 
 	public sealed class Transform : Component
 	{
@@ -165,7 +169,8 @@ namespace UnityEngine
 		public Transform GetChild (int index) { return children[index]; }
 		public Transform FindChild (string name) { return children.FirstOrDefault (c => c.name == name); }
 
-		public void Translate (Vector3 translation) { position += rotation * translation; }
+		public void Translate (Vector3 translation) { Translate (translation, Space.Self); }
+		public void Translate (Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : rotation * translation; }
 		public Vector3 TransformDirection (Vector3 direction) { return rotation * direction; }
 
 		public void RotateAround (Vector3 point, Vector3 axis, float angle)

@@ -29,7 +29,7 @@ public class AnimalScript : MonoBehaviour {
 			}else if(animalType == AnimalType.kLion){
 				dir = transform.TransformDirection(Vector3.left);
 			}
-			transform.Translate (dir*Time.deltaTime*4);
+			transform.Translate (dir*Time.deltaTime*4, Space.World);
 		}
 	}
 	

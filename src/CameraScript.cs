@@ -42,12 +42,13 @@ public class CameraScript : MonoBehaviour {
 			return;
 		
 		if(startingRotation){
-			// Intro orbit of 2.5 degrees per frame. It ends when the yaw falls within 0 to 1
-			// degree, and the offsets are captured again there.
+			// Intro orbit of 2.5 degrees per frame. It ends when the yaw falls within 1.5 degrees
+			// below to 1 degree above 0, a window as wide as the step, so every start yaw reaches
+			// it; the offsets are captured again there.
 			transform.RotateAround(target.position, Vector3.down, 2.5f);
-			// localEulerAngles.y is always 0 to 360, so only the upper bound actually filters.
+			// localEulerAngles.y is always 0 to 360, so only the inner test actually filters.
 			if(transform.localEulerAngles.y >= 0){
-				if(transform.localEulerAngles.y <= 1){
+				if(transform.localEulerAngles.y <= 1 || transform.localEulerAngles.y > 358.5f){
 					startingRotation = false;
 					posDiff = new Vector3(transform.localPosition.x - target.localPosition.x, 
 					                      transform.localPosition.y - target.localPosition.y,

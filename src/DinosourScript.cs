@@ -20,7 +20,7 @@ public class DinosourScript : MonoBehaviour {
 			if(type == DinosourType.kDinosour2) {
 				forwardDir = transform.TransformDirection(Vector3.right);
 			}
-			transform.Translate(forwardDir * Time.deltaTime * 4f);
+			transform.Translate(forwardDir * Time.deltaTime * 4f, Space.World);
 		}
 	}
 

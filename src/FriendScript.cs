@@ -14,7 +14,6 @@ public class FriendScript : MonoBehaviour {
 	void OnCollisionEnter(Collision other) {
 		if(other.transform.tag.Equals("Player")) {
 			Activate();
-			GoatController.SharedController().Hit(gameObject, false);
 		} else if(other.gameObject.GetComponent<ObjectScript>()) {
 			other.gameObject.GetComponent<ObjectScript>().ToggleKinematic(true);
 			if(other.gameObject.GetComponent<Rigidbody>().constraints == RigidbodyConstraints.FreezeAll) {
@@ -30,7 +29,7 @@ public class FriendScript : MonoBehaviour {
 	}
 
 	void Activate() {
-		// Only the first activation runs; later contacts skip it.
+		// Only the first activation runs and scores; later contacts skip it.
 		if(!canMove) {
 			if(GetComponent<AudioSource>()) {
 				GetComponent<AudioSource>().Play();

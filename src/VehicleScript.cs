@@ -142,10 +142,12 @@ public class VehicleScript : MonoBehaviour
 		{
 				yield return new WaitForSeconds (5.0f);
 				// Only the first vehicle to finish its timer spawns the group. The flag stays set
-				// for 0.1 seconds.
+				// for 0.1 seconds, and every vehicle whose timer ended is removed then.
 				if (!GameController.SharedController ().createNewTrain) {
 						GameController.SharedController ().createNewTrain = true;
 						Instantiate (GameController.SharedController ().trainGroup);
+						StartCoroutine (ToggleNewTrain ());
+				} else {
 						StartCoroutine (ToggleNewTrain ());
 				}
 		}

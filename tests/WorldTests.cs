@@ -44,6 +44,8 @@ public class WorldTests : GameTest
 	{
 		Game ();
 		CameraScript cam = UnityEngine.Object.FindObjectOfType<CameraScript> ();
+		// A yaw that the 2.5 degree steps never bring within 0..1.
+		cam.transform.eulerAngles = new Vector3 (10, 7, 0);
 		Host.Run (0.04f);
 		Assert.True (cam.startingRotation);
 		Host.Frame ();
@@ -52,7 +54,7 @@ public class WorldTests : GameTest
 		Host.HoldMouseButton (0);
 		Host.SetAxis ("Mouse X", 2);
 		Host.Frame ();
-		Assert.Equal (10.5f, cam.transform.eulerAngles.y, 1);
+		Assert.Equal (9.5f, cam.transform.eulerAngles.y, 1);
 		Host.Run (3);
 		Assert.True (Vector3.Distance (rest, cam.transform.position) < 0.05f);
 
@@ -243,8 +245,7 @@ public class WorldTests : GameTest
 		Host.Frame ();
 		Assert.True (body.velocity == Vector3.right * 7.5f);
 		Assert.True (friend.GetComponent<Animation> ().IsPlaying ("Run"));
-		// Activate and the contact itself both score.
-		Assert.Equal (2, Kills);
+		Assert.Equal (1, Kills);
 		Host.Contact (friend.gameObject, tree.gameObject);
 		Assert.False (tree.GetComponent<Rigidbody> ().isKinematic);
 		Assert.Equal (RigidbodyConstraints.None, tree.GetComponent<Rigidbody> ().constraints);
@@ -256,8 +257,11 @@ public class WorldTests : GameTest
 		Game ();
 		AnimalScript lion = Walker<AnimalScript> ("Lion");
 		lion.animalType = AnimalScript.AnimalType.kLion;
+		AnimalScript turned = Walker<AnimalScript> ("Stag");
+		turned.transform.eulerAngles = new Vector3 (0, 90, 0);
 		Host.Run (1);
 		Assert.Equal (-4, lion.transform.position.x, 1);
+		Assert.True (Vector3.Distance (turned.transform.position, turned.transform.TransformDirection (Vector3.right) * 4) < 0.1f);
 		Host.Contact (Goat, lion.gameObject);
 		Assert.True (lion.GetComponent<Animation> ().IsPlaying ("roar"));
 		Assert.Equal (1, Kills);
@@ -274,8 +278,11 @@ public class WorldTests : GameTest
 		Game ();
 		DinosourScript dino = Walker<DinosourScript> ("Dino");
 		dino.type = DinosourScript.DinosourType.kDinosour2;
+		DinosourScript turned = Walker<DinosourScript> ("Dino1");
+		turned.transform.eulerAngles = new Vector3 (0, 90, 0);
 		Host.Run (1);
 		Assert.Equal (4, dino.transform.position.x, 1);
+		Assert.True (Vector3.Distance (turned.transform.position, turned.transform.TransformDirection (Vector3.left) * 4) < 0.1f);
 		Host.Contact (Goat, dino.gameObject);
 		Assert.True (dino.GetComponent<Animation> ().IsPlaying ("attack"));
 		Assert.Equal (1, Kills);
@@ -307,17 +314,19 @@ public class WorldTests : GameTest
 	{
 		Game ();
 		VehicleScript truck = Scenes.Vehicle (new Vector3 (0, 0, -20));
+		VehicleScript wagon = Scenes.Vehicle (new Vector3 (5, 0, -20));
 		Rigidbody body = truck.GetComponent<Rigidbody> ();
 		Host.Run (1.5f);
 		Assert.Equal (30, body.velocity.z, 3);
 		Assert.True (truck.transform.position.z > 20);
 		Host.Contact (Goat, truck.gameObject);
-		Assert.Equal (1, Kills);
+		Host.Contact (Goat, wagon.gameObject);
+		Assert.Equal (2, Kills);
 		Assert.True (body.useGravity && body.constraints == RigidbodyConstraints.None && !truck.GetComponent<Collider> ().isTrigger);
 		Host.Run (4.9f);
 		Assert.True (truck && GameObject.Find ("TrainGroup(Clone)") == null);
 		Host.Run (0.2f);
-		Assert.False (truck);
+		Assert.False (truck || wagon);
 		Assert.NotNull (GameObject.Find ("TrainGroup(Clone)"));
 	}
 

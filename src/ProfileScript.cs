@@ -99,8 +99,7 @@ public class ProfileScript : MonoBehaviour {
 	}
 	
 	void PlayAnim(string animName){
-		// The coroutine is started through an IEnumerator, so stopping it by name may not cancel a
-		// pending return to idle.
+		// The coroutine is started by name, so stopping it by name cancels a pending return to idle.
 		StopCoroutine("ReturnToIdle");
 		
 		goatAnim.Stop();
@@ -108,7 +107,7 @@ public class ProfileScript : MonoBehaviour {
 		
 		// Goes back to idle after one play of the clip; GetClip returns null for a missing name,
 		// which throws here.
-		StartCoroutine(ReturnToIdle(goatAnim.GetClip(animName).length));
+		StartCoroutine("ReturnToIdle", goatAnim.GetClip(animName).length);
 	}
 	
 	IEnumerator ReturnToIdle(float delay){

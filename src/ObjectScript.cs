@@ -271,6 +271,8 @@ public class ObjectScript : MonoBehaviour {
 						DestroyKinematicCheckCollider();
 						animation.Stop();
 					}
+				} else {
+					StartCoroutine(ToggleHit());
 				}
 			} else if(transform.name.Contains("Shrooms")){
 				Destroy(gameObject);
@@ -281,7 +283,7 @@ public class ObjectScript : MonoBehaviour {
 					Destroy(gameObject);
 				}
 			} else {
-				// Props with no animation can be hit again after 1 s.
+				// Props with no animation, like those with an idle one, can be hit again after 1 s.
 				StartCoroutine(ToggleHit());
 			}
 			if(gameObject.GetComponent<AudioSource>()){

@@ -146,10 +146,8 @@ public class VehicleScript : MonoBehaviour
 				if (!GameController.SharedController ().createNewTrain) {
 						GameController.SharedController ().createNewTrain = true;
 						Instantiate (GameController.SharedController ().trainGroup);
-						StartCoroutine (ToggleNewTrain ());
-				} else {
-						StartCoroutine (ToggleNewTrain ());
 				}
+				StartCoroutine (ToggleNewTrain ());
 		}
 
 		IEnumerator ToggleNewTrain ()

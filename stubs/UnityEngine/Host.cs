@@ -179,16 +179,15 @@ namespace UnityEngine
 					Call (script, message);
 		}
 
-		/// <summary>Calls the script's method of that name, public or private, as Unity's messages do.</summary>
-		internal static void Call (MonoBehaviour script, string name, params object[] args)
+		/// <summary>Calls the script's method of that name, public or private, as Unity's messages do, and returns its result.</summary>
+		internal static object Call (MonoBehaviour script, string name, params object[] args)
 		{
 			if (!methods.TryGetValue ((script.GetType (), name), out MethodInfo method)) {
 				for (Type t = script.GetType (); method == null && t != typeof (MonoBehaviour); t = t.BaseType)
 					method = t.GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault (m => m.Name == name);
 				methods[(script.GetType (), name)] = method;
 			}
-			if (method != null)
-				method.Invoke (script, BindingFlags.DoNotWrapExceptions, null, method.GetParameters ().Length == 0 ? null : args, null);
+			return method == null ? null : method.Invoke (script, BindingFlags.DoNotWrapExceptions, null, method.GetParameters ().Length == 0 ? null : args, null);
 		}
 
 		internal static void Attach (GameObject g, Component component)

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -113,7 +112,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine (this, routine); }
-		public Coroutine StartCoroutine (string methodName, object value) { return StartCoroutine ((IEnumerator)GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke (this, new[] { value })); }
+		public Coroutine StartCoroutine (string methodName, object value) { return StartCoroutine ((IEnumerator)Host.Call (this, methodName, value)); }
 		public void StopCoroutine (string methodName) { Host.StopCoroutine (this, methodName); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Host.InvokeRepeating (this, methodName, time, repeatRate); }
 		public void CancelInvoke (string methodName) { Host.CancelInvoke (this, methodName); }

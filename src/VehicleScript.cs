@@ -84,7 +84,7 @@ public class VehicleScript : MonoBehaviour
 						StopCoroutine ("MoveTrain");
 						// Restarts the 5-second respawn timer rather than stacking a second one.
 						StopCoroutine ("Reset");
-						StartCoroutine (Reset ());
+						StartCoroutine ("Reset");
 						isBeingHit = true;
 						shouldStop = true;
 				}

@@ -350,7 +350,11 @@ public class WorldTests : GameTest
 		Host.Run (6);
 		Assert.True (truck);
 		truck.Stop (2);
-		Host.Run (5.2f);
+		Host.Run (2);
+		truck.Stop (2);
+		Host.Run (3.2f);
+		Assert.True (truck);
+		Host.Run (2);
 		Assert.False (truck);
 	}
 

@@ -215,10 +215,10 @@ namespace UnityEngine
 				Awaken (child.gameObject);
 		}
 
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator steps)
+		/// <summary>As in Unity, only a routine started by name (name not null) can be stopped by name.</summary>
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator steps, string name)
 		{
-			string type = steps.GetType ().Name;
-			Routine routine = new Routine { owner = owner, steps = steps, name = type.Substring (1, Math.Max (0, type.IndexOf ('>') - 1)) };
+			Routine routine = new Routine { owner = owner, steps = steps, name = name };
 			routines.Add (routine);
 			Advance (routine);
 			return new Coroutine ();

@@ -111,8 +111,9 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine (this, routine); }
-		public Coroutine StartCoroutine (string methodName, object value) { return StartCoroutine ((IEnumerator)Host.Call (this, methodName, value)); }
+		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine (this, routine, null); }
+		public Coroutine StartCoroutine (string methodName) { return StartCoroutine (methodName, null); }
+		public Coroutine StartCoroutine (string methodName, object value) { return Host.StartCoroutine (this, (IEnumerator)Host.Call (this, methodName, value), methodName); }
 		public void StopCoroutine (string methodName) { Host.StopCoroutine (this, methodName); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Host.InvokeRepeating (this, methodName, time, repeatRate); }
 		public void CancelInvoke (string methodName) { Host.CancelInvoke (this, methodName); }

@@ -91,7 +91,7 @@ public class ObjectScript : MonoBehaviour {
 			rend = gameObject.GetComponentsInChildren<Renderer>()[0];  
         }
 
-		(rend.gameObject.AddComponent<ObjectRenderer>() as ObjectRenderer).Init(GetComponent<ObjectScript>());
+		rend.gameObject.AddComponent<ObjectRenderer>().Init(GetComponent<ObjectScript>());
 		
 		ToggleRagdollKinematics(true);
 	}

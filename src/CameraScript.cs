@@ -93,12 +93,6 @@ public class CameraScript : MonoBehaviour {
 			                          ragdoll.position.y + rPosDiff.y,
 			                          ragdoll.position.z + rPosDiff.z);
 			
-			Vector3 angle = new Vector3(ragdoll.eulerAngles.x + rAngleDiff.x, 
-			                            ragdoll.eulerAngles.y + rAngleDiff.y,
-			                            ragdoll.eulerAngles.z + rAngleDiff.z);
-			
-			
-			
 			transform.position = pos;
 			// Only the position offset is applied; the view is aimed at the ragdoll, so rAngleDiff
 			// is not used here.

@@ -103,26 +103,26 @@ public class Window : MonoBehaviour
 				case WindowType.kLowLevel:
 						titleLabel.text = "Level";
 						int envNumber = Controller.SharedController ().envNumber;
-						int num = 0;
+						int requiredLevel = 0;
 						string area = string.Empty;
 						// Environment numbers outside 2 to 5 leave level 0 and an empty area name
 						// in the message.
 						if (envNumber == 5) {
 								area = "Big Big World";
-								num = 70;
+								requiredLevel = 70;
 						} else if (envNumber == 4) {
 								area = "Dog Hunter";
-								num = 50;
+								requiredLevel = 50;
 						} else if (envNumber == 3) {
 								area = "Kitten World";
-								num = 30;
+								requiredLevel = 30;
 						}	
 						if (envNumber == 2) {
 								area = "Cat Bats";
-								num = 10;
+								requiredLevel = 10;
 						}	
 			
-						messageLabel.text = "You must get to level " + num + "\nto enter the " + area + "\nor buy the PRO Version\nor watch video.";
+						messageLabel.text = "You must get to level " + requiredLevel + "\nto enter the " + area + "\nor buy the PRO Version\nor watch video.";
 						inAppButton.gameObject.SetActive (false);
 						break;
 				case WindowType.kVideoAd:
@@ -141,17 +141,17 @@ public class Window : MonoBehaviour
 				case WindowType.kLowDinoLevel:
 						titleLabel.text = "Dog";
 						int dinoNumber = Controller.SharedController ().dinoNumber;
-						int num2 = 0;
-						string area2 = string.Empty;
+						int requiredDinoLevel = 0;
+						string dinoName = string.Empty;
 						if (dinoNumber == 2) {
-								area2 = "Rex 2";
-								num2 = 10;
+								dinoName = "Rex 2";
+								requiredDinoLevel = 10;
 						} else if (dinoNumber == 3) {
-								area2 = "Rex 3";
-								num2 = 30;
+								dinoName = "Rex 3";
+								requiredDinoLevel = 30;
 						}	
 			
-						messageLabel.text = "You need to reach level " + num2 + " \n to unlock " + area2;
+						messageLabel.text = "You need to reach level " + requiredDinoLevel + " \n to unlock " + dinoName;
 						inAppButton.gameObject.SetActive (false);
 						break;
 				}

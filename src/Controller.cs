@@ -11,7 +11,7 @@ public class Controller : MonoBehaviour {
 	private static Controller sharedInstance;
 
 	// 8 energy is full; a new player starts full.
-	private const int fullEnergy = 8;
+	public const int fullEnergy = 8;
 
 	public bool isProVersion = false;
 	public bool isAmazon = false;

@@ -59,8 +59,8 @@ public class Window : MonoBehaviour
 						// gives 475 seconds, shown as 7 minutes and 55 seconds.
 						int timeLeft = Controller.SharedController ().refillTime - Controller.SharedController ().GetTimeDiff ();
 						int lives = Controller.SharedController ().GetEnergyCount ();
-						// 8 or more energy counts as full, the same as in SetupForEnergy.
-						if (lives < 8) {
+						// Full energy shows no countdown, the same as in SetupForEnergy.
+						if (lives < Controller.fullEnergy) {
 								int minutes = timeLeft / 60;
 								int seconds = timeLeft % 60;
 								messageLabel.text = "You have " + lives + " energy.\n Energy will recharge in " + minutes + " minutes\n and " + seconds + " seconds.";
@@ -182,7 +182,7 @@ public class Window : MonoBehaviour
 		{
 				titleLabel.text = "Energy";
 				int lives = Controller.SharedController ().GetEnergyCount ();
-				if (lives >= 8) {
+				if (lives >= Controller.fullEnergy) {
 						messageLabel.text = "Energy is full.";
 						inAppButton.gameObject.SetActive (false);
 						return;

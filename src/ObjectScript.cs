@@ -221,9 +221,9 @@ public class ObjectScript : MonoBehaviour {
 			
 			// The effect is reparented first so it survives the destroy 0.25 s later.
 			if(transform.name.Contains("Monster Cat Bat")){
-				GameObject obj2 = transform.FindChild("Effect").gameObject;
-				obj2.SetActive(true);
-				obj2.transform.parent = transform.parent;
+				GameObject effect = transform.FindChild("Effect").gameObject;
+				effect.SetActive(true);
+				effect.transform.parent = transform.parent;
 				canDestroy = false;
 				Destroy(gameObject, 0.25f);
 			} 
